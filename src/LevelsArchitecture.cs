@@ -236,6 +236,7 @@ public class LevelsArchitecture : MonoBehaviour {
                 RcMainCam.SetActive(false);
 			
 		    Helicopter.gameObject.transform.GetChild (0).gameObject.SetActive (true);
+			ParkingObjects[Counter].SetActive (true);
 			HeliArrow.GetComponent<LookAtTargetController> ().Target = ParkingObjects[Counter].transform;
             ShipButtonsActive();
             if (selectedLevel_Prefs == 3 || selectedLevel_Prefs == 9) {
@@ -471,6 +472,7 @@ public class LevelsArchitecture : MonoBehaviour {
         vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
 
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
+        ParkingObjects[0].SetActive(true);
 
         StartCoroutine("simplestart");
     }
