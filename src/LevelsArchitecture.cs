@@ -236,8 +236,8 @@ public class LevelsArchitecture : MonoBehaviour {
                 RcMainCam.SetActive(false);
 			
 		    Helicopter.gameObject.transform.GetChild (0).gameObject.SetActive (true);
-			ParkingObjects[Counter].SetActive (true);
-			HeliArrow.GetComponent<LookAtTargetController> ().Target = ParkingObjects[Counter].transform;
+			ParkingObjects[Counter - 1].SetActive (true);
+			HeliArrow.GetComponent<LookAtTargetController> ().Target = ParkingObjects[Counter - 1].transform;
             ShipButtonsActive();
             if (selectedLevel_Prefs == 3 || selectedLevel_Prefs == 9) {
                        StartCoroutine(notSompleStart());	
@@ -295,7 +295,7 @@ public class LevelsArchitecture : MonoBehaviour {
         {
             RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 250;
         }
-        else if (SystemInfo.graphicsMemorySize > 257)
+        else if (SystemInfo.graphicsMemorySize > 256)
         {
             RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 500;
         }
@@ -358,7 +358,7 @@ public class LevelsArchitecture : MonoBehaviour {
         {
             RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 250;
         }
-        else if (SystemInfo.graphicsMemorySize > 257)
+        else if (SystemInfo.graphicsMemorySize > 256)
         {
             RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 500;
         }
@@ -402,7 +402,7 @@ public class LevelsArchitecture : MonoBehaviour {
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 250;
 		}
-		else if (SystemInfo.graphicsMemorySize > 257)
+		else if (SystemInfo.graphicsMemorySize > 256)
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 500;
 		}
@@ -426,7 +426,7 @@ public class LevelsArchitecture : MonoBehaviour {
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 250;
 		}
-		else if (SystemInfo.graphicsMemorySize > 257)
+		else if (SystemInfo.graphicsMemorySize > 256)
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 500;
 		}
@@ -450,7 +450,7 @@ public class LevelsArchitecture : MonoBehaviour {
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 250;
 		}
-		else if (SystemInfo.graphicsMemorySize > 257)
+		else if (SystemInfo.graphicsMemorySize > 256)
 		{
 			RcMainCam.transform.GetChild(0).GetChild(0).GetComponent<Camera>().farClipPlane = 500;
 		}

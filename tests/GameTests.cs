@@ -312,10 +312,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TheHelicopterStartsAtItsSpawnAndParksOnItsTarget()
+	public void TheHelicopterStartsAtItsSpawnAndIsHandedOverAfterTheMiddleTarget()
 	{
 		Start(3);
 		Do("wait 2.1");
+		Assert.Equal(Find("HelicopterSpawn").transform.position, Vehicle.transform.position);
+		Assert.Same(Find("Parking1").transform, Get<LookAtTargetController>("HeliArrow").Target);
+		Do("drive Parking1", "wait 2.1");
 		Assert.Equal(Find("HelicopterSpawn").transform.position, Vehicle.transform.position);
 		Assert.Same(Find("Parking2").transform, Get<LookAtTargetController>("HeliArrow").Target);
 		Do("drive Parking2", "wait 3.2");
