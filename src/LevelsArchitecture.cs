@@ -129,7 +129,7 @@ public class LevelsArchitecture : MonoBehaviour {
 	void Start () {
 		Gameplay_Script_Handler.gsh.GetComponent<TimeScript> ().TimerVal = timerval;
 		arrow.GetComponent<Arrowm> ().target = ParkingObjects [0].transform;
-		Debug.Log ((SystemInfo.graphicsMemorySize));
+		Debug.Log (SystemInfo.graphicsMemorySize);
 		
 	}
 	
